@@ -356,7 +356,9 @@ namespace UI.PlanApprovalRPTItem.Web.FrmPlanApprovalRPTItem
                         DBModel.codTrlPlanCode pl = null;
                         using (codTrlPlanCodeDAO dao = new codTrlPlanCodeDAO())
                         {
-                            pl = dao.GetDataByPlnTrlAppCode(DefYear, DBConvert.ToInt(txtplnTrlAppCode.Text, 0));
+                            // A new application is not stored yet: its plan is the one chosen in the list.
+                            pl = FormStatus == PageFormStatus.Create ? dao.getData(DefYear, ddlplnTrlPlanCode.SelectedValue)
+                                : dao.GetDataByPlnTrlAppCode(DefYear, DBConvert.ToInt(txtplnTrlAppCode.Text, 0));
                         }
 
                         // The deadline depends on the plan's expense kind: 029201 allows one month
