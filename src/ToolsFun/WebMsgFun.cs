@@ -10,6 +10,7 @@ namespace ToolsFun
         /// </summary>
         public static void Show(string msg)
         {
+            HttpContext.Current.Response.Charset = "utf-8";
             HttpContext.Current.Response.Write("<script>alert('" + JavaScriptExt.ToScript(msg) + "');</script>");
         }
     }
