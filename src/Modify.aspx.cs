@@ -373,11 +373,11 @@ namespace UI.PlanApprovalRPTItem.Web.FrmPlanApprovalRPTItem
                                 JavaScriptExt.Alert("大陸地區:報告提出日期不能大於出國迄日後1個月！\\n應填寫報告逾期原因");
                                 return false;
                             }
-                            else
+                            else if (dtRpt <= dtEnd.AddMonths(1))
                             {
-                                // In all other cases the overdue reason box is cleared, which also
-                                // wipes a reason typed for a late report.
+                                // A report within the deadline needs no overdue reason.
                                 txtptdOverdueCause.Text = "";
+                                model.ptdOverdueCause = null;
                             }
                         }
                         else if ("029301".Equals(pl.plnTrlKind))
@@ -387,9 +387,10 @@ namespace UI.PlanApprovalRPTItem.Web.FrmPlanApprovalRPTItem
                                 JavaScriptExt.Alert("一般出國:報告提出日期不能大於出國迄日後3個月！\\n應填寫報告逾期原因");
                                 return false;
                             }
-                            else
+                            else if (dtRpt <= dtEnd.AddMonths(3))
                             {
                                 txtptdOverdueCause.Text = "";
+                                model.ptdOverdueCause = null;
                             }
                         }
                     }
