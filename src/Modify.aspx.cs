@@ -191,11 +191,11 @@ namespace UI.PlanApprovalRPTItem.Web.FrmPlanApprovalRPTItem
             if (!CheckData(pl))
                 return;
 
-            var intRecomItem = DBConvert.ToShort(pl.ptdTrlAdoptionItem, 0);
+            var intAdoptionItem = DBConvert.ToShort(pl.ptdTrlAdoptionItem, 0);
             var intDiscussItem = DBConvert.ToShort(pl.ptdTrlDiscussItem, 0);
             // Recommended items are the adopted count plus the under-discussion count, e.g. 3
             // adopted and 2 under discussion give 5. A blank count counts as 0.
-            pl.ptdTrlRecomItem = DBConvert.ToShort(intRecomItem + intDiscussItem, 0);
+            pl.ptdTrlRecomItem = DBConvert.ToShort(intAdoptionItem + intDiscussItem, 0);
 
             #region SaveData
             string strMsg = "";
@@ -204,7 +204,7 @@ namespace UI.PlanApprovalRPTItem.Web.FrmPlanApprovalRPTItem
             {
                 // The work and the Save share one transaction; if Complete is not reached, for
                 // example because of an exception, the scope is rolled back when it is disposed.
-                using (TransactionScope his = new TransactionScope())
+                using (TransactionScope scope = new TransactionScope())
                 {
                     using (actPlanAppRPTItemDAO dao = new actPlanAppRPTItemDAO())
                     {
@@ -227,7 +227,7 @@ namespace UI.PlanApprovalRPTItem.Web.FrmPlanApprovalRPTItem
                         }
                     }
 
-                    his.Complete();
+                    scope.Complete();
                 }
                 strMsg = "資料更新成功！";
             }
@@ -277,14 +277,14 @@ namespace UI.PlanApprovalRPTItem.Web.FrmPlanApprovalRPTItem
             #region SaveData
             try
             {
-                using (TransactionScope his = new TransactionScope())
+                using (TransactionScope scope = new TransactionScope())
                 {
                     using (actPlanAppRPTItemDAO dao = new actPlanAppRPTItemDAO())
                     {
                         if (dao.Modify(pl))
                             dao.Save();
                     }
-                    his.Complete();
+                    scope.Complete();
                 }
 
                 strMsg = "資料刪除成功！";
