@@ -149,7 +149,6 @@ namespace UI.PlanApprovalRPTItem.Web.FrmPlanApprovalRPTItem
 
         protected void GridView1_RowDataBound(object sender, System.Web.UI.WebControls.GridViewRowEventArgs e)
         {
-            GridView GridV = (GridView)sender;
             GridViewRow GridR = e.Row;
 
             var value = GridR.DataItem as ShareTable.Models.actPlanAppRPTItemModel;
@@ -176,7 +175,7 @@ namespace UI.PlanApprovalRPTItem.Web.FrmPlanApprovalRPTItem
                 string planAppCodeName = value.actPlanApprovalModel_B.acmYear + "_" +
                    value.actPlanApprovalModel_B.plnTrlAppCode;
 
-                GridR.SetControlToolTip(planAppCodeName.ToString());
+                GridR.SetControlToolTip(planAppCodeName);
             }
         }
 
